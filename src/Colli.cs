@@ -1,0 +1,13 @@
+using UnityEngine;
+public class Colli:MonoBehaviour
+{
+	
+	void Start()
+	{
+	}
+	
+	void Update()
+	{
+		
+	}
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+public class menu:MonoBehaviour
+{
+	
+	void Start()
+	{
+	}
+	
+	void Update()
+	{
+		
+	}
+}
