@@ -12,7 +12,7 @@ public class Rege:MonoBehaviour
 	}
 	void OnCollisionEnter(Collision collision)
 	{
-		if(collision.collider.tag=="player")
+		if(collision.collider.tag=="Player")
 			Destroy (this.collider.gameObject);
 	}
 }

@@ -149,4 +149,16 @@ public class GameTests
 		Assert.DoesNotContain(box, GameObject.FindGameObjectsWithTag("Box"));
 		Assert.Equal(4, VisibleBoxes.Length);
 	}
+
+	[Fact]
+	public void RegeLeavesWhenThePlayerTouchesIt()
+	{
+		var gift = new GameObject("gift") { tag = "gift" };
+		gift.AddComponent<Collider>();
+		gift.AddComponent<Rege>();
+		Place(gift, 10, 1);
+		Program.Step("Ok !");
+		Program.Step("up");
+		Assert.Null(GameObject.FindGameObjectWithTag("gift"));
+	}
 }
