@@ -70,5 +70,8 @@ public static class Program
 			Console.WriteLine("  " + text);
 	}
 
-	static string Cell(int x, int y) => "(" + x + ", " + y + ")";
+	// Cell (0, 0) is at (-4.68, -5.3), and cells are half a unit apart.
+	public static int[] CellOf(GameObject o) => new[] { (int)Math.Round((o.transform.position.x + 4.68) / 0.5), (int)Math.Round((o.transform.position.y + 5.3) / 0.5) };
+
+	static string Cell(params int[] cell) => "(" + cell[0] + ", " + cell[1] + ")";
 }

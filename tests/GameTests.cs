@@ -34,19 +34,17 @@ public class GameTests
 		Assert.InRange(o.transform.position.y, At(x, y).y - 0.05f, At(x, y).y + 0.05f);
 	}
 
-	static int[] Cell(GameObject o) => new[] { (int)Math.Round((o.transform.position.x + 4.68) / 0.5), (int)Math.Round((o.transform.position.y + 5.3) / 0.5) };
-
 	[Fact]
 	public void StartPlacesFourBoxesAndWaitsForOk()
 	{
 		var boxes = VisibleBoxes;
 		Assert.Equal(4, boxes.Length);
 		foreach (var box in boxes)
-			AssertAt(box, Cell(box)[0], Cell(box)[1]);
-		Assert.All(boxes.Take(3), b => Assert.Contains(Cell(b)[0], new[] { 3, 5, 7, 10, 12, 14, 16 }));
-		Assert.All(boxes.Take(3), b => Assert.Contains(Cell(b)[1], new[] { 4, 6, 8 }));
-		Assert.Contains(Cell(boxes[3])[0], new[] { 7, 10, 12, 14, 16, 18 });
-		Assert.Contains(Cell(boxes[3])[1], new[] { 10, 12, 14, 16 });
+			AssertAt(box, Program.CellOf(box)[0], Program.CellOf(box)[1]);
+		Assert.All(boxes.Take(3), b => Assert.Contains(Program.CellOf(b)[0], new[] { 3, 5, 7, 10, 12, 14, 16 }));
+		Assert.All(boxes.Take(3), b => Assert.Contains(Program.CellOf(b)[1], new[] { 4, 6, 8 }));
+		Assert.Contains(Program.CellOf(boxes[3])[0], new[] { 7, 10, 12, 14, 16, 18 });
+		Assert.Contains(Program.CellOf(boxes[3])[1], new[] { 10, 12, 14, 16 });
 		Assert.Contains("Instructions .", GUI.drawn);
 		Program.Step("up");
 		Assert.Equal(0, Walker.yplayer);
