@@ -46,14 +46,14 @@ public class Movement:MonoBehaviour
 		boxes[3].transform.localPosition=new Vector3((float)x,(float)y-0.32f,0);
 		boxes[3].GetComponent<SpriteRenderer> ().enabled = true;
 		start2 = true;
-		OnGUI ();
+		work=false;
 	}
 	
 	void Update()
 	{
 		if (Input.GetKey ("p")) {
 			list=true;
-			OnGUI ();
+			work=false;
 		}
 		init = false;
 		enemy = 0;

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,8 +7,12 @@ using Xunit;
 // One class, so that the tests, which share the engine's static state, run one at a time.
 public class GameTests
 {
+	// What the host logs: a script's exception, such as a GUI call outside OnGUI.
+	readonly StringWriter errors = new StringWriter();
+
 	public GameTests()
 	{
+		Console.SetError(errors);
 		Application.quit = false;
 		Program.Start();
 	}
@@ -46,6 +51,7 @@ public class GameTests
 		Assert.Contains(Program.CellOf(boxes[3])[0], new[] { 7, 10, 12, 14, 16, 18 });
 		Assert.Contains(Program.CellOf(boxes[3])[1], new[] { 10, 12, 14, 16 });
 		Assert.Contains("Instructions .", GUI.drawn);
+		Assert.Equal("", errors.ToString());
 		Program.Step("up");
 		Assert.Equal(0, Walker.yplayer);
 		Program.Step("Ok !");
@@ -81,6 +87,7 @@ public class GameTests
 		Assert.Equal(1, Walker.yplayer);
 		var before = Player;
 		Program.Step("p");
+		Assert.Equal(2, Frog.enex + 19 - Frog.eney);
 		Program.Step("Restart .");
 		Assert.NotSame(before, Player);
 		Assert.Equal(0, Walker.yplayer);
