@@ -102,7 +102,7 @@ public class move:MonoBehaviour
 	void win()
 	{
 		aGU = true;
-		OnGUI();
+		work2=false;
 	}
 	void OnGUI()
 	{
@@ -127,7 +127,7 @@ public class move:MonoBehaviour
 			playernotdead=false;
 			aGU=true;
 			GameObject.FindGameObjectWithTag("Player").GetComponent<Movement>().aEnd=true;
-			OnGUI();
+			work2=false;
 		}
 		else if (col.collider.tag=="Box")
 		{

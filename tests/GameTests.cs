@@ -137,6 +137,7 @@ public class GameTests
 		Assert.Null(Player);
 		Assert.Contains("unfortunately you`ve lost .", GUI.drawn);
 		Assert.DoesNotContain("You won !!", GUI.drawn);
+		Assert.Equal("", errors.ToString());
 		Program.Step("Try Again .");
 		Assert.NotNull(Player);
 		Assert.Equal(new[] { 0, 19 }, new[] { Frog.enex, Frog.eney });
