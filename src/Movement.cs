@@ -10,9 +10,9 @@ public class Movement:MonoBehaviour
 	public int enemy;
 	public int turns;
 	public bool init;
-	bool start2;
+	bool instructions;
 	public bool work=true;
-	bool list;
+	bool menuOpen;
 	bool aBox;
 	public bool aEnd;
 	GameObject[] boxes=new GameObject[4];
@@ -45,14 +45,14 @@ public class Movement:MonoBehaviour
 		boxes[3]=Instantiate(GameObject.FindGameObjectWithTag("Box")) as GameObject;
 		boxes[3].transform.localPosition=new Vector3((float)x,(float)y-0.32f,0);
 		boxes[3].GetComponent<SpriteRenderer> ().enabled = true;
-		start2 = true;
+		instructions = true;
 		work=false;
 	}
 	
 	void Update()
 	{
 		if (Input.GetKey ("p")) {
-			list=true;
+			menuOpen=true;
 			work=false;
 		}
 		init = false;
@@ -112,7 +112,7 @@ public class Movement:MonoBehaviour
 	}
 	void OnGUI()
 	{
-		if (start2) {
+		if (instructions) {
 			work=false;
 			GUI.Box(new Rect(400,150,200,500), "Instructions .");
 			GUI.Label (new Rect (440, 240, 120, 80),
@@ -126,15 +126,15 @@ public class Movement:MonoBehaviour
 			GUI.Label (new Rect (440, 500, 120, 60),
 			           "Make some discoveries & Good Luck .");
 			if (GUI.Button (new Rect (440, 560, 120, 40), "Ok !")) {
-				start2 = false;
+				instructions = false;
 				work = true;
 			}
 				}
-		if (list) {
+		if (menuOpen) {
 			work=false;
 			GUI.Box (new Rect (350, 350, 300, 350), "What do you want to do now ?! ");
 			if(GUI.Button(new Rect(440,450,120,40),"Resume . ")){
-				list =false;
+				menuOpen =false;
 				work = true;
 			}
 			if (GUI.Button(new Rect(440,550,120,40)," Restart ."))
