@@ -152,7 +152,7 @@ public class Movement:MonoBehaviour
 				work=false;
 				if(GUI.Button(new Rect(440,450,120,40),"Discover it .")){
 					work=true;
-					Boxedfunc();
+					OpenGift();
 					aBox=false;
 				}
 			}
@@ -183,19 +183,19 @@ public class Movement:MonoBehaviour
 			aBox=true;
 			OnGUI();
 			aBox=true;
-			Boxedfunc();
+			OpenGift();
 			
 		}
 	}
-	void Boxedfunc()
+	void OpenGift()
 	{
 		if (aBox) {
 			
 			int choice = new System.Random().Next(1,6);
 			if (choice == 1) {
-				int upp = new System.Random().Next (2, 5);
-				yplayer = yplayer + upp;
-				transform.Translate (0, upp * 0.5f, 0);
+				int up = new System.Random().Next (2, 5);
+				yplayer = yplayer + up;
+				transform.Translate (0, up * 0.5f, 0);
 			} else if (choice == 3) {
 				transform.localPosition = new Vector3 (4.84f, 4.19f, 0f);
 				xplayer = 19;
