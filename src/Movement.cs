@@ -202,19 +202,19 @@ public class Movement:MonoBehaviour
 				yplayer = 19;
 			} else if (choice == 4) {
 				bool fine = true;
-				double cx, cy;
+				int cx, cy;
 				cx = new System.Random ().Next (-2, 3);
 				cy = new System.Random ().Next (-2, 3);
-				if (xplayer + (int)cx > 19 || xplayer + (int)cx < 0 || yplayer + (int)cy > 19 || yplayer + (int)cy < 0) {
+				if (xplayer + cx > 19 || xplayer + cx < 0 || yplayer + cy > 19 || yplayer + cy < 0) {
 					int up = new System.Random ().Next (2, 5);
 					yplayer = yplayer + up;
 					transform.Translate (0, up * 0.5f, 0);
 					fine = false;
 				}
 				if (fine) {
-					transform.Translate ((float)cx * 0.5f, (float)cy * 0.5f, 0f);
-					xplayer = xplayer + (int)cx;
-					yplayer = yplayer + (int)cy;
+					transform.Translate (cx * 0.5f, cy * 0.5f, 0f);
+					xplayer = xplayer + cx;
+					yplayer = yplayer + cy;
 				}
 			} else {
 				GameObject.FindGameObjectWithTag ("enemy").transform.localPosition = new Vector3 (-4.68f, -5.3f, 0f);
