@@ -11,7 +11,7 @@ public class move:MonoBehaviour
 	int enemys;
 	bool playernotdead=true;
 	public bool work2=true;
-	bool aGU;
+	bool gameOver;
 	void Start()
 	{
 		enex = 0;
@@ -101,12 +101,12 @@ public class move:MonoBehaviour
 	}
 	void win()
 	{
-		aGU = true;
+		gameOver = true;
 		work2=false;
 	}
 	void OnGUI()
 	{
-		if (aGU) {
+		if (gameOver) {
 			GUI.Box(new Rect(350,350,300,300),"unfortunately you`ve lost .");
 			work2=false;
 			if(GUI.Button(new Rect(440,450,120,40),"Try Again .")){
@@ -125,7 +125,7 @@ public class move:MonoBehaviour
 		if (col.collider.name=="player 1") {
 			Destroy (col.gameObject);
 			playernotdead=false;
-			aGU=true;
+			gameOver=true;
 			GameObject.FindGameObjectWithTag("Player").GetComponent<Movement>().aEnd=true;
 			work2=false;
 		}
