@@ -65,7 +65,7 @@ public static class Program
 		Console.WriteLine("frog: " + Cell(frog.enex, frog.eney));
 		Console.WriteLine("boxes:" + string.Concat(GameObject.FindGameObjectsWithTag("Box")
 			.Where(b => b.GetComponent<SpriteRenderer>().enabled)
-			.Select(b => " " + Cell((int)Math.Round((b.transform.position.x + 4.68) / 0.5), (int)Math.Round((b.transform.position.y + 5.3) / 0.5)))));
+			.Select(b => " " + Cell(CellOf(b)))));
 		foreach (var text in GUI.drawn)
 			Console.WriteLine("  " + text);
 	}
